@@ -106,6 +106,9 @@ public static class SceneBuilder
         options.AddComponent<optionsGraphics>();
         foreach (GameObject panel in new[] { map.GameObjectCristl, map.Continuegame, map.continueButtom, map.buttomReverKiastal, map.GameOver, map.GameOverABSCristal, map.GameOverABSCristalOff, map.feedback, map.rulesPanel, trainingFinish, menu, options })
             panel.SetActive(false);
+        // The tutorial scene starts without the boost buttons; the board hides them in Awake.
+        foreach (GameObject button in new[] { map.buttomRemoveNode, map.buttomDeleteNode, map.buttomRemovePublcNode })
+            button.SetActive(level != 1);
 
         map.cursor = Make("cursor", null);
         map.cursor.AddComponent<Animator>();

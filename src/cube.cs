@@ -32,8 +32,15 @@ public class cube : MonoBehaviour
     }
 
 
+    /// <summary>
+    /// Plays the explosion where the piece stands and destroys it two seconds later. The board runs
+    /// the timer, because the cubeDead clip destroys this piece sooner.
+    /// </summary>
     public void fishNodeBoom()
     {
+        GameObject _boom = Instantiate(fishNodeBoomParticleSystems, transform.position, Quaternion.identity);
+        _boom.GetComponent<ParticleSystem>().Play();
+        GameObject.FindGameObjectWithTag("mapArray").GetComponent<mapArray3D>().StartCoroutine(TestCoroutine(_boom));
     }
 
     IEnumerator TestCoroutine(GameObject _object)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -30,6 +31,43 @@ public abstract class HostTest : IDisposable
     protected void Run(params string[] commands)
     {
         foreach (string command in commands) Host.Run(command);
+    }
+
+    /// <summary>Drags hand piece index (0 or 1 of a pair) so that it is released over cell (i, j).</summary>
+    protected void Drag(int index, int i, int j)
+    {
+        Vector3 piece = Map.thisCube[index].transform.position;
+        // A held piece sits two cells left of and two cells above the pointer.
+        Run(FormattableString.Invariant($"press {piece.x} {piece.z}"), $"move {i} {j - 4}", "release");
+    }
+
+    /// <summary>Writes a saved game through saveXML: one step with these ranks (index [i, j]) and hand ranks.</summary>
+    protected void SaveGame(int[,] ranks, params int[] hand)
+    {
+        node3D[,] step = new node3D[5, 5];
+        for (int i = 0; i < 5; i++)
+            for (int j = 0; j < 5; j++)
+                step[i, j] = new node3D(new Vector2(i - 2, j - 2), new Vector2(i, j), ranks[i, j], null);
+        saveXML save = new saveXML();
+        save.Save(new List<node3D[,]> { step });
+        save.SaveCoub(new List<List<int>> { new List<int>(Array.ConvertAll(hand, r => r - 1)) });
+    }
+
+    /// <summary>A full board with no two joined cells of one rank, but for the free cells given as (i, j) pairs.</summary>
+    protected static int[,] FullBoard(params (int i, int j)[] free)
+    {
+        int[,] ranks = new int[5, 5];
+        for (int i = 0; i < 5; i++)
+            for (int j = 0; j < 5; j++)
+                ranks[i, j] = (i + 2 * j) % 5 + 1;
+        foreach (var (i, j) in free) ranks[i, j] = 0;
+        return ranks;
+    }
+
+    /// <summary>Answers the continue prompt of a resumed game.</summary>
+    protected void Resume()
+    {
+        Run("click menu3D staatgame reycastCamera3D", "click menu3D closeMenu Continuegame");
     }
 
     public void Dispose()
