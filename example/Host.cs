@@ -50,7 +50,7 @@ public static class Host
                 Engine.Frame();
                 break;
             case "show":
-                Console.WriteLine(Show(words[1]));
+                Console.WriteLine(Show(string.Join(" ", words.Skip(1))));
                 break;
             case "seed":
                 UnityEngine.Random.InitState((int)Number(words[1]));
