@@ -10,6 +10,14 @@ public class BoardTests : HostTest
 
     int[] Hand() { return Map.thisCube.Select(c => c.GetComponent<cube>().Rang).ToArray(); }
 
+    /// <summary>Throws the hand away and deals a new one.</summary>
+    void Deal()
+    {
+        foreach (GameObject c in Map.thisCube) UnityEngine.Object.Destroy(c);
+        Map.thisCube.Clear();
+        Map.newChips();
+    }
+
     /// <summary>Resumes a saved game with these cells (i, j, rank) and hand ranks.</summary>
     void Start(int[] hand, params (int i, int j, int rang)[] cells)
     {
@@ -130,9 +138,7 @@ public class BoardTests : HostTest
         bool pairs = false;
         for (int n = 0; n < 60; n++)
         {
-            foreach (GameObject c in Map.thisCube) UnityEngine.Object.Destroy(c);
-            Map.thisCube.Clear();
-            Map.newChips();
+            Deal();
             int[] hand = Hand();
             Assert.All(hand, r => Assert.InRange(r, 1, 3));
             pairs |= hand.Length == 2;
@@ -149,9 +155,7 @@ public class BoardTests : HostTest
         Resume();
         for (int n = 0; n < 30; n++)
         {
-            foreach (GameObject c in Map.thisCube) UnityEngine.Object.Destroy(c);
-            Map.thisCube.Clear();
-            Map.newChips();
+            Deal();
             Assert.Single(Map.thisCube);
         }
     }
