@@ -18,16 +18,6 @@ public class BoardTests : HostTest
         Map.newChips();
     }
 
-    /// <summary>Resumes a saved game with these cells (i, j, rank) and hand ranks.</summary>
-    void Start(int[] hand, params (int i, int j, int rang)[] cells)
-    {
-        int[,] ranks = new int[5, 5];
-        foreach (var (i, j, rang) in cells) ranks[i, j] = rang;
-        SaveGame(ranks, hand);
-        Load();
-        Resume();
-    }
-
     [Fact]
     public void DragPreviewsTheCellUnderThePieceAndReleasePlacesIt()
     {

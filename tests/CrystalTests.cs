@@ -65,11 +65,7 @@ public class CrystalTests : HostTest
     public void BoostsUndoSwapAndDeleteForTenEach()
     {
         PlayerPrefs.SetInt("CristalCount", 30);
-        int[,] ranks = new int[5, 5];
-        ranks[0, 0] = 2;
-        SaveGame(ranks, 3);
-        Load();
-        Resume();
+        Start(new[] { 3 }, (0, 0, 2));
         Drag(0, 4, 4);
 
         Run("click menu3D cancelMove");
@@ -160,12 +156,7 @@ public class CrystalTests : HostTest
     public void DeleteTapOffTheBoardOrOnAnEmptyCellCostsNothing()
     {
         PlayerPrefs.SetInt("CristalCount", 20);
-        int[,] ranks = new int[5, 5];
-        ranks[0, 2] = 1;
-        ranks[2, 0] = 2;
-        SaveGame(ranks, 3);
-        Load();
-        Resume();
+        Start(new[] { 3 }, (0, 2, 1), (2, 0, 2));
 
         // Just left of (0,2), just below (2,0), then the empty (2,2); a tap right of the board throws (original behaviour).
         Run("click menu3D deleteNode reycastCamera3D", "press -2.9 0", "release", "press 0 -2.9", "release", "press 0 0", "release");

@@ -64,6 +64,16 @@ public abstract class HostTest : IDisposable
         return ranks;
     }
 
+    /// <summary>Resumes a saved game with these cells (i, j, rank) and hand ranks.</summary>
+    protected void Start(int[] hand, params (int i, int j, int rang)[] cells)
+    {
+        int[,] ranks = new int[5, 5];
+        foreach (var (i, j, rang) in cells) ranks[i, j] = rang;
+        SaveGame(ranks, hand);
+        Load();
+        Resume();
+    }
+
     /// <summary>Answers the continue prompt of a resumed game.</summary>
     protected void Resume()
     {
