@@ -38,7 +38,7 @@ public class aStar3D : MonoBehaviour {
 
 
 
-        if ((int)Start.LocalPos.y + 1 < map.Map.GetLength(0))
+        if ((int)Start.LocalPos.y + 1 < map.Map.GetLength(1))
             if (map.Map[(int)Start.LocalPos.x, (int)Start.LocalPos.y + 1].Rang == Start.Rang)
                 if (aStarArray.IndexOf(map.Map[(int)Start.LocalPos.x, (int)Start.LocalPos.y + 1]) == -1)
                     if (aStarArrayOpen.IndexOf(map.Map[(int)Start.LocalPos.x, (int)Start.LocalPos.y + 1]) == -1)
@@ -61,7 +61,7 @@ public class aStar3D : MonoBehaviour {
                     }
 
 
-        if ((int)Start.LocalPos.x + 1 < map.Map.GetLength(1))
+        if ((int)Start.LocalPos.x + 1 < map.Map.GetLength(0))
             if (map.Map[(int)Start.LocalPos.x + 1, (int)Start.LocalPos.y].Rang == Start.Rang)
                 if (aStarArray.IndexOf(map.Map[(int)Start.LocalPos.x + 1, (int)Start.LocalPos.y]) == -1 )
                      if (aStarArrayOpen.IndexOf(map.Map[(int)Start.LocalPos.x + 1, (int)Start.LocalPos.y]) == -1)

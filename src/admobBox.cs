@@ -18,7 +18,8 @@ public class admobBox : MonoBehaviour
     public bool userPrizentCristal = false;
     /// <summary>
     /// plussCristal is cleared when the board-clear video is chosen, and OptToWatchAd when the
-    /// crystal video is chosen, so only the chosen reward is granted.
+    /// crystal video is chosen, so only the chosen reward is granted. Choosing the board-clear video
+    /// sets OptToWatchAd again; menu3D sets plussCristal again when the crystal video is chosen.
     /// </summary>
     public bool plussCristal = true;
     public bool OptToWatchAd = true;
@@ -129,6 +130,7 @@ public class admobBox : MonoBehaviour
             }
 
         }
+        userPrizent = false;
     }
 
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
@@ -153,6 +155,7 @@ public class admobBox : MonoBehaviour
         if (rewardBasedVideo.IsLoaded())
         {
             plussCristal = false;
+            OptToWatchAd = true;
             rewardBasedVideo.Show();
 
             // Removing before re-adding keeps each handler attached once. Adding again without
@@ -198,6 +201,7 @@ public class admobBox : MonoBehaviour
                 PlayerPrefs.SetInt("CristalCount", gameObject.GetComponent<mapArray3D>().CristalCount);
            }
         }
+        userPrizentCristal = false;
     }
 
     public void HandleRewardBasedVideoRewardedCristal(object sender, Reward args)

@@ -74,8 +74,8 @@ public class cube : MonoBehaviour
         {
             // No cell is marked while the piece flies home.
             if (!home)
-                if (pos.y < mapArray.Map.GetLength(0) && pos.y >= 0)
-                    if (pos.x < mapArray.Map.GetLength(1) && pos.x >= 0)
+                if (pos.y < mapArray.Map.GetLength(1) && pos.y >= 0)
+                    if (pos.x < mapArray.Map.GetLength(0) && pos.x >= 0)
                         if (mapArray.Map[(int)pos.x, (int)pos.y].RulesRang == Rang)
                         {
                             Destroy(mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode);
@@ -86,8 +86,8 @@ public class cube : MonoBehaviour
         else
         {
             if (!home)
-                if (pos.y < mapArray.Map.GetLength(0) && pos.y >= 0)
-                    if (pos.x < mapArray.Map.GetLength(1) && pos.x >= 0)
+                if (pos.y < mapArray.Map.GetLength(1) && pos.y >= 0)
+                    if (pos.x < mapArray.Map.GetLength(0) && pos.x >= 0)
                         if (mapArray.Map[(int)pos.x, (int)pos.y].Rang == 0)
                         {
                             Destroy(mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode);

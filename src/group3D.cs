@@ -9,7 +9,7 @@ public class group3D : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-
+        map = GameObject.FindGameObjectWithTag("mapArray").GetComponent<mapArray3D>();
     }
 
     // Update is called once per frame

@@ -127,8 +127,7 @@ public class loadGraphic : MonoBehaviour {
 
         if (vSync != null)
         {
-            // Unchecking the toggle saves 2 (sync on every second vertical blank), so only 1 shows
-            // as on.
+            // Unchecking the toggle saves 0 (no sync), so only 1 shows as on.
             if (PlayerPrefs.GetInt("vSync", QualitySettings.vSyncCount) == 1)
             {
                 vSync.isOn = true;

@@ -119,7 +119,7 @@ public class optionsGraphics : MonoBehaviour {
     }
 
     /// <summary>
-    /// Off is saved as 2, not 0; loadGraphic shows the toggle as on only for 1.
+    /// Off is saved as 0; loadGraphic shows the toggle as on only for 1.
     /// </summary>
     public void vSinc(bool VisncStatus)
     {
@@ -129,7 +129,7 @@ public class optionsGraphics : MonoBehaviour {
         }
         else
         {
-            PlayerPrefs.SetInt("vSync", 2);
+            PlayerPrefs.SetInt("vSync", 0);
         }
         QualitySettings.vSyncCount = PlayerPrefs.GetInt("vSync", QualitySettings.vSyncCount);
     }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,11 @@ public class CrystalTests : HostTest
         Assert.NotEmpty(Map.thisCube);
         Assert.False(Map.continueButtom.activeSelf);
         Assert.False(Map.GameOver.activeSelf);
+
+        // The watched video's reward is not carried to a crystal video closed early.
+        RewardBasedVideoAd.Instance.watchedToEnd = false;
+        Run("click menu3D UserOptToWatchAdCristal", "wait 0.1");
+        Assert.Equal(0, PlayerPrefs.GetInt("CristalCount"));
     }
 
     [Fact]

@@ -83,6 +83,7 @@ public abstract class HostTest : IDisposable
     public void Dispose()
     {
         Engine.Reset();
+        GoogleMobileAds.Api.RewardBasedVideoAd.Instance.watchedToEnd = true;
         Directory.Delete(dataPath, true);
     }
 }

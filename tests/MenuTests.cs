@@ -100,7 +100,7 @@ public class MenuTests : HostTest
                 ScrambleQuality();
                 Load();
             }
-            Assert.Equal((ShadowQuality.HardOnly, ShadowResolution.VeryHigh, 2, AnisotropicFiltering.Disable, 4, 2),
+            Assert.Equal((ShadowQuality.HardOnly, ShadowResolution.VeryHigh, 2, AnisotropicFiltering.Disable, 4, 0),
                 (QualitySettings.shadows, QualitySettings.shadowResolution, QualitySettings.masterTextureLimit,
                 QualitySettings.anisotropicFiltering, QualitySettings.antiAliasing, QualitySettings.vSyncCount));
         }
@@ -124,8 +124,7 @@ public class MenuTests : HostTest
             loadGraphic load = Host.Find<loadGraphic>();
             Assert.Equal(new[] { s, r, r, i, r }, new[] { load.QualityShadows.value, load.ResolutionShadows.value, load.Detailing.value, load.Anisotropicfiltering.value, load.Smoothing.value });
             Assert.Equal(i % 2 == 0, load.vSync.isOn);
-            // Unticked vSync is saved as 2.
-            Assert.Equal((shadows[s], resolutions[r], r, aliasing[r], 1 + i % 2),
+            Assert.Equal((shadows[s], resolutions[r], r, aliasing[r], 1 - i % 2),
                 (QualitySettings.shadows, QualitySettings.shadowResolution, QualitySettings.masterTextureLimit, QualitySettings.antiAliasing, QualitySettings.vSyncCount));
             Assert.Equal((aniso[i] > 0 ? AnisotropicFiltering.ForceEnable : AnisotropicFiltering.Disable, aniso[i]), (QualitySettings.anisotropicFiltering, Texture.anisoLevelMin));
         }

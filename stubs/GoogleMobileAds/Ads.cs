@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads service: no network. LoadAd makes an ad loaded, Show prints a
 // line naming the ad and uses it up. A rewarded video, once shown, is watched to the end: it raises
-// OnAdRewarded and then OnAdClosed on the next frame, never inside Show.
+// OnAdRewarded and then OnAdClosed on the next frame, never inside Show. With watchedToEnd false it
+// is closed early: OnAdClosed alone.
 using System;
 using UnityEngine;
 
@@ -74,6 +75,7 @@ namespace GoogleMobileAds.Api
 
         public event EventHandler<Reward> OnAdRewarded;
         public event EventHandler<EventArgs> OnAdClosed;
+        public bool watchedToEnd = true;
         string unitId;
         bool loaded;
 
@@ -95,7 +97,7 @@ namespace GoogleMobileAds.Api
 
         internal void Watched()
         {
-            OnAdRewarded?.Invoke(this, new Reward());
+            if (watchedToEnd) OnAdRewarded?.Invoke(this, new Reward());
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
 
