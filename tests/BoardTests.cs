@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -67,8 +66,7 @@ public class BoardTests : HostTest
         Vector3[] first = { new Vector3(0, 0, 0.5f), new Vector3(0.5f, 0, 0), new Vector3(0, 0, -0.5f), new Vector3(-0.5f, 0, 0) };
         foreach (Vector3 offset in first)
         {
-            Vector3 piece = Map.thisCube[0].transform.position;
-            Run(FormattableString.Invariant($"press {piece.x} {piece.z}"), "release", "wait 0.5");
+            Tap(0);
             Assert.Equal(spawn + offset, Map.thisCube[0].transform.position);
             Assert.Equal(spawn - offset, Map.thisCube[1].transform.position);
         }
@@ -140,9 +138,7 @@ public class BoardTests : HostTest
     [Fact]
     public void OnlySinglesAreDealtWhenNoTwoEmptyCellsAreJoined()
     {
-        SaveGame(FullBoard((0, 0), (2, 2)), 1);
-        Load();
-        Resume();
+        Start(FullBoard((0, 0), (2, 2)), 1);
         for (int n = 0; n < 30; n++)
         {
             Deal();
@@ -207,9 +203,7 @@ public class BoardTests : HostTest
     public void FullBoardEndsInTheContinueOfferAndSavesTheRecord()
     {
         PlayerPrefs.SetInt("ThisGameCountBouns", 12);
-        SaveGame(FullBoard((4, 4)), 3);
-        Load();
-        Resume();
+        Start(FullBoard((4, 4)), 3);
         Drag(0, 4, 4);
 
         Assert.Empty(Map.thisCube);
@@ -226,9 +220,7 @@ public class BoardTests : HostTest
     [Fact]
     public void FullBoardWithNoContinueToPayForShowsTheGameOverPanel()
     {
-        SaveGame(FullBoard((4, 4)), 3);
-        Load();
-        Resume();
+        Start(FullBoard((4, 4)), 3);
         Map.RewardBanerCristalCount = 1;
         Drag(0, 4, 4);
 

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using GoogleMobileAds.Api;
 using UnityEngine;
@@ -10,9 +9,7 @@ public class CrystalTests : HostTest
     void StartFull(int crystals)
     {
         PlayerPrefs.SetInt("CristalCount", crystals);
-        SaveGame(FullBoard((4, 4)), 3);
-        Load();
-        Resume();
+        Start(FullBoard((4, 4)), 3);
     }
 
     string Price { get { return Map.buttomRevertext.text; } }
@@ -97,22 +94,11 @@ public class CrystalTests : HostTest
     [Fact]
     public void BannerShownAtStartIsRemovedWithGameOverInterstitial()
     {
-        TextWriter stdout = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        try
-        {
-            Load();
-            Assert.Contains("ad: banner shown", output.ToString());
-            Assert.DoesNotContain("banner removed", output.ToString());
+        string start = Printed(() => Load());
+        Assert.Contains("ad: banner shown", start);
+        Assert.DoesNotContain("banner removed", start);
 
-            Run("click menu3D openMenuGameover");
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-        }
-        string text = output.ToString();
+        string text = Printed(() => Run("click menu3D openMenuGameover"));
         Assert.Contains("ad: banner removed", text);
         Assert.True(text.IndexOf("ad: banner removed") < text.IndexOf("ad: interstitial shown"));
         Assert.True(Map.GameOver.activeSelf);

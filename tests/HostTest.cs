@@ -36,9 +36,37 @@ public abstract class HostTest : IDisposable
     /// <summary>Drags hand piece index (0 or 1 of a pair) so that it is released over cell (i, j).</summary>
     protected void Drag(int index, int i, int j)
     {
-        Vector3 piece = Map.thisCube[index].transform.position;
         // A held piece sits two cells left of and two cells above the pointer.
-        Run(FormattableString.Invariant($"press {piece.x} {piece.z}"), $"move {i} {j - 4}", "release");
+        Run(PressOn(index), $"move {i} {j - 4}", "release");
+    }
+
+    /// <summary>Taps hand piece index without moving it, as to turn a pair, and waits for the turn.</summary>
+    protected void Tap(int index)
+    {
+        Run(PressOn(index), "release", "wait 0.5");
+    }
+
+    string PressOn(int index)
+    {
+        Vector3 piece = Map.thisCube[index].transform.position;
+        return FormattableString.Invariant($"press {piece.x} {piece.z}");
+    }
+
+    /// <summary>What action prints to the console.</summary>
+    protected static string Printed(Action action)
+    {
+        TextWriter stdout = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try
+        {
+            action();
+        }
+        finally
+        {
+            Console.SetOut(stdout);
+        }
+        return output.ToString();
     }
 
     /// <summary>Writes a saved game through saveXML: one step with these ranks (index [i, j]) and hand ranks.</summary>
@@ -69,6 +97,12 @@ public abstract class HostTest : IDisposable
     {
         int[,] ranks = new int[5, 5];
         foreach (var (i, j, rang) in cells) ranks[i, j] = rang;
+        Start(ranks, hand);
+    }
+
+    /// <summary>Resumes a saved game with these ranks (index [i, j]) and hand ranks.</summary>
+    protected void Start(int[,] ranks, params int[] hand)
+    {
         SaveGame(ranks, hand);
         Load();
         Resume();

@@ -52,12 +52,8 @@ public class MenuTests : HostTest
         Assert.Equal(new[] { gold, gold, gold, Color.white, Color.white }, Array.ConvertAll(rate.Star, s => s.color));
         Assert.True(rate.ButtonRatelt.activeSelf);
 
-        TextWriter stdout = Console.Out;
-        StringWriter output = new StringWriter();
-        Console.SetOut(output);
-        Run("click RateUs editEvaluation 5", "click RateUs Ratelt");
-        Console.SetOut(stdout);
-        Assert.Contains("open url: market://details?id=com.TorlaRio.MergeAnimals", output.ToString());
+        string text = Printed(() => Run("click RateUs editEvaluation 5", "click RateUs Ratelt"));
+        Assert.Contains("open url: market://details?id=com.TorlaRio.MergeAnimals", text);
         Assert.True(Map.GameOver.activeSelf);
         Assert.False(Map.feedback.activeSelf);
         Assert.Equal(5, PlayerPrefs.GetInt("countStar"));

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -29,8 +28,7 @@ public class TutorialTests : HostTest
         Assert.Equal(2, Map.thisCube.Count);
         foreach (bool swipe in new[] { true, false, false, false, true })
         {
-            Vector3 piece = Map.thisCube[0].transform.position;
-            Run(FormattableString.Invariant($"press {piece.x} {piece.z}"), "release", "wait 0.5");
+            Tap(0);
             Assert.Equal(swipe, hint.GetBool("Svipe"));
             Assert.Equal(!swipe, hint.GetBool("Cklik"));
         }
