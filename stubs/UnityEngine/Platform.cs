@@ -31,7 +31,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Kept in PlayerPrefs.txt in the data folder, one "key type value" line a key.</summary>
+    /// <summary>Kept in PlayerPrefs.txt in the data folder, one line a key: the key, a tab, the value.</summary>
     public static class PlayerPrefs
     {
         static string loadedFrom;
