@@ -24,7 +24,7 @@ public class aStar3D : MonoBehaviour {
     /// Each call closes Start, opens its unseen same-Rang neighbours, then recurses into the
     /// nearest open cell. Recursion depth equals the group size.
     /// </summary>
-    public void opneAStar(node3D Start)
+    public void openAStar(node3D Start)
     {
 
 
@@ -100,7 +100,7 @@ public class aStar3D : MonoBehaviour {
                 }
             }
 
-             opneAStar(result);
+             openAStar(result);
 
         }
         else

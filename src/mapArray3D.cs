@@ -314,7 +314,7 @@ public class mapArray3D : MonoBehaviour {
     public void mapZone() {
         aStar.aStarArray.Clear();
         if (thisCubeNode.Count != 0) {
-            aStar.opneAStar(Map[(int)thisCubeNode[0].LocalPos.x, (int)thisCubeNode[0].LocalPos.y]);
+            aStar.openAStar(Map[(int)thisCubeNode[0].LocalPos.x, (int)thisCubeNode[0].LocalPos.y]);
             // gap is the index of the placed cell in the group. That cell receives the merge, and
             // every other cell slides toward its parentNode and is emptied.
             int gap = aStar.aStarArray.IndexOf(Map[(int)thisCubeNode[0].LocalPos.x, (int)thisCubeNode[0].LocalPos.y]);
