@@ -70,7 +70,7 @@ public class animatorCube : MonoBehaviour {
 
         if (merger)
         {
-            mapArray.Map[(int)localpos.x, (int)localpos.y].GameObjektNode = (GameObject)Instantiate(mapArray.cubs[mapArray.Map[(int)localpos.x, (int)localpos.y].Rang - 1], new Vector3(mapArray.Map[(int)localpos.x, (int)localpos.y].GlobalPos.x, 0, mapArray.Map[(int)localpos.x, (int)localpos.y].GlobalPos.y), Quaternion.identity);
+            mapArray.Map[(int)localpos.x, (int)localpos.y].GameObjektNode = Instantiate(mapArray.cubs[mapArray.Map[(int)localpos.x, (int)localpos.y].Rang - 1], new Vector3(mapArray.Map[(int)localpos.x, (int)localpos.y].GlobalPos.x, 0, mapArray.Map[(int)localpos.x, (int)localpos.y].GlobalPos.y), Quaternion.identity);
             mapArray.Map[(int)localpos.x, (int)localpos.y].GameObjektNode.GetComponent<cube>().enabled = false;
             mapArray.Map[(int)localpos.x, (int)localpos.y].GameObjektNode.GetComponent<BoxCollider>().enabled = false;
             mapArray.Map[(int)localpos.x, (int)localpos.y].GameObjektNode.GetComponent<marge3D>().enabled = true;

@@ -60,7 +60,7 @@ public class cube : MonoBehaviour
         if (prevNode != new Vector2(-1, -1))
         {
                 Destroy(mapArray.Map[(int)prevNode.x, (int)prevNode.y].GameObjektNode);
-                mapArray.Map[(int)prevNode.x, (int)prevNode.y].GameObjektNode = (GameObject)Instantiate(mapArray.defautNode, new Vector3(mapArray.Map[(int)prevNode.x, (int)prevNode.y].GlobalPos.x, 0.05f, mapArray.Map[(int)prevNode.x, (int)prevNode.y].GlobalPos.y), Quaternion.identity);
+                mapArray.Map[(int)prevNode.x, (int)prevNode.y].GameObjektNode = Instantiate(mapArray.defautNode, new Vector3(mapArray.Map[(int)prevNode.x, (int)prevNode.y].GlobalPos.x, 0.05f, mapArray.Map[(int)prevNode.x, (int)prevNode.y].GlobalPos.y), Quaternion.identity);
                 prevNode = new Vector2(-1, -1);
         }
 
@@ -79,7 +79,7 @@ public class cube : MonoBehaviour
                         if (mapArray.Map[(int)pos.x, (int)pos.y].RulesRang == Rang)
                         {
                             Destroy(mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode);
-                            mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode = (GameObject)Instantiate(preview, new Vector3(mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.x, 0f, mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.y), Quaternion.identity);
+                            mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode = Instantiate(preview, new Vector3(mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.x, 0f, mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.y), Quaternion.identity);
                             prevNode = mapArray.Map[(int)pos.x, (int)pos.y].LocalPos;
                         }
         }
@@ -91,7 +91,7 @@ public class cube : MonoBehaviour
                         if (mapArray.Map[(int)pos.x, (int)pos.y].Rang == 0)
                         {
                             Destroy(mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode);
-                            mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode = (GameObject)Instantiate(preview, new Vector3(mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.x, 0f, mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.y), Quaternion.identity);
+                            mapArray.Map[(int)pos.x, (int)pos.y].GameObjektNode = Instantiate(preview, new Vector3(mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.x, 0f, mapArray.Map[(int)pos.x, (int)pos.y].GlobalPos.y), Quaternion.identity);
                             prevNode = mapArray.Map[(int)pos.x, (int)pos.y].LocalPos;
                         }
         }

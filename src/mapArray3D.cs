@@ -678,7 +678,6 @@ public class mapArray3D : MonoBehaviour {
             
         }
         saveXML.SaveCoub(logsThisCube);
-        int n = countNodeRangNotNull();
         if (CristalCount == 0) {
             buttomRemoveNode.SetActive(false);
             buttomDeleteNode.SetActive(false);

@@ -286,7 +286,6 @@ public class saveXML
 
 
 
-                    int loop = 0;
 
 
                     foreach (XElement cube in elementNode.Elements("cube"))
@@ -302,7 +301,6 @@ public class saveXML
 
 
 
-                        loop += 1;
 
 
                     }
