@@ -23,9 +23,9 @@ public class randomSound : MonoBehaviour
 
         // The upper bound is exclusive, giving 0 to 11, so all 12 entries of loopList must be
         // filled.
-        int num = UnityEngine.Random.Range(0, 12);
+        int track = UnityEngine.Random.Range(0, 12);
 
-        loop.clip = loopList[num];
+        loop.clip = loopList[track];
         
         loop.Play();
     }
