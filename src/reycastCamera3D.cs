@@ -46,11 +46,10 @@ public class reycastCamera3D : MonoBehaviour
         // start.y) divides by zero.
         float factor = (mapHeight - start.y) / (end.y - start.y);
 
-        // After these lines z holds the world height, which is always mapHeight, and y holds the
-        // world z coordinate.
+        // The point where the ray meets the board plane; y is always mapHeight.
         float x = factor * (end.x - start.x) + start.x;
-        float z = factor * (end.y - start.y) + start.y;
-        float y = factor * (end.z - start.z) + start.z;
+        float y = factor * (end.y - start.y) + start.y;
+        float z = factor * (end.z - start.z) + start.z;
         
 
         Debug.DrawLine(start,end, Color.yellow);
@@ -67,7 +66,7 @@ public class reycastCamera3D : MonoBehaviour
             if (dist || thisChip != null && distansd > mapArray.sizeNoode/2)
             {
                 dist = true;
-                // The pick-up sound plays once per drag; line 541 clears the flag on release.
+                // The pick-up sound plays once per drag; the release branch below clears the flag.
                 if (!audioBloakOpenBool)
                 {
                     audioBloakOpenBool = true;
@@ -93,7 +92,7 @@ public class reycastCamera3D : MonoBehaviour
                 }
 
 
-                thisChip.transform.position = new Vector3(x- mapArray.sizeNoode*2, z, y+ mapArray.sizeNoode*2);
+                thisChip.transform.position = new Vector3(x- mapArray.sizeNoode*2, y, z+ mapArray.sizeNoode*2);
                 // The partner keeps the offset it had from the grabbed cube at grab time.
                 if (mapArray.thisCube.Count == 2 && mapArray.thisCube[dubleClip] != null)
                 {
@@ -107,13 +106,13 @@ public class reycastCamera3D : MonoBehaviour
 
             if (Input.GetMouseButtonDown(0) && deleteNodeCristal)
             {
-                Vector2 startPosEn = mapArray.matrixPos(new Vector2(x, y));
+                Vector2 startPosEn = mapArray.matrixPos(new Vector2(x, z));
                 // matrixPos returns (-1,-1) off the board. Taps off the board or on empty cells do
                 // nothing and cost nothing.
                 if (startPosEn != new Vector2(-1f, -1f)&& mapArray.Map[(int)startPosEn.x, (int)startPosEn.y].Rang > 0)
                 {
-                    // Markers exist only on occupied cells. They must be cleared before line 479
-                    // zeroes the tapped cell, or its marker would be skipped and left behind.
+                    // Markers exist only on occupied cells. They must be cleared before the tapped
+                    // cell is zeroed below, or its marker would be skipped and left behind.
                     for (int y2 = 0; y2 < 5; y2++)
                     {
                         for (int x2 = 0; x2 < 5; x2++)
