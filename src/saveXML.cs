@@ -49,17 +49,17 @@ public class saveXML
 
                     for (int x=0; x < 5; x++)
                     {
-                        XmlElement vetical = xmlDoc.CreateElement("vertical");
+                        XmlElement vertical = xmlDoc.CreateElement("vertical");
 
                         // Numbers are written and parsed with the current culture's number format.
-                        vetical.SetAttribute("LocalPosX", logsMap[i][y,x].LocalPos.x.ToString());
-                        vetical.SetAttribute("LocalPosY", logsMap[i][y,x].LocalPos.y.ToString());
-                        vetical.SetAttribute("GlobalPosX", logsMap[i][y,x].GlobalPos.x.ToString());
-                        vetical.SetAttribute("GlobalPosY", logsMap[i][y,x].GlobalPos.y.ToString());
-                        vetical.SetAttribute("Rang", logsMap[i][y,x].Rang.ToString());
+                        vertical.SetAttribute("LocalPosX", logsMap[i][y,x].LocalPos.x.ToString());
+                        vertical.SetAttribute("LocalPosY", logsMap[i][y,x].LocalPos.y.ToString());
+                        vertical.SetAttribute("GlobalPosX", logsMap[i][y,x].GlobalPos.x.ToString());
+                        vertical.SetAttribute("GlobalPosY", logsMap[i][y,x].GlobalPos.y.ToString());
+                        vertical.SetAttribute("Rang", logsMap[i][y,x].Rang.ToString());
 
 
-                        horizontal.AppendChild(vetical);
+                        horizontal.AppendChild(vertical);
 
                     }
                    
@@ -83,7 +83,7 @@ public class saveXML
 
                 for (int x = 0; x < 5; x++)
                 {
-                    XElement vetical = new XElement("vertical");
+                    XElement vertical = new XElement("vertical");
 
                     XAttribute LocalPosX = new XAttribute("LocalPosX", logsMap[logsMap.Count - 1][y, x].LocalPos.x.ToString());
                     XAttribute LocalPosY = new XAttribute("LocalPosY", logsMap[logsMap.Count - 1][y, x].LocalPos.y.ToString());
@@ -91,13 +91,13 @@ public class saveXML
                     XAttribute GlobalPosY = new XAttribute("GlobalPosY", logsMap[logsMap.Count - 1][y, x].GlobalPos.y.ToString());
                     XAttribute Rang = new XAttribute("Rang", logsMap[logsMap.Count - 1][y, x].Rang.ToString());
 
-                    vetical.Add(LocalPosX);
-                    vetical.Add(LocalPosY);
-                    vetical.Add(GlobalPosX);
-                    vetical.Add(GlobalPosY);
-                    vetical.Add(Rang);
+                    vertical.Add(LocalPosX);
+                    vertical.Add(LocalPosY);
+                    vertical.Add(GlobalPosX);
+                    vertical.Add(GlobalPosY);
+                    vertical.Add(Rang);
 
-                    horizontal.Add(vetical);
+                    horizontal.Add(vertical);
 
 
 
@@ -140,19 +140,19 @@ public class saveXML
 
 
                     int y = 0;
-                    foreach (XElement horozontal in elementNode.Elements("horizontal"))
+                    foreach (XElement horizontal in elementNode.Elements("horizontal"))
                     {
 
                         int x = 0;
-                        foreach (XElement vetical in horozontal.Elements("vertical"))
+                        foreach (XElement vertical in horizontal.Elements("vertical"))
                         {
                             Vector2 GlobalPos;
-                            GlobalPos.x = float.Parse(vetical.Attribute("GlobalPosX").Value);
-                            GlobalPos.y = float.Parse(vetical.Attribute("GlobalPosY").Value);
+                            GlobalPos.x = float.Parse(vertical.Attribute("GlobalPosX").Value);
+                            GlobalPos.y = float.Parse(vertical.Attribute("GlobalPosY").Value);
                             Vector2 LocalPos;
-                            LocalPos.x = float.Parse(vetical.Attribute("LocalPosX").Value);
-                            LocalPos.y = float.Parse(vetical.Attribute("LocalPosY").Value);
-                            int Rang = int.Parse(vetical.Attribute("Rang").Value);
+                            LocalPos.x = float.Parse(vertical.Attribute("LocalPosX").Value);
+                            LocalPos.y = float.Parse(vertical.Attribute("LocalPosY").Value);
+                            int Rang = int.Parse(vertical.Attribute("Rang").Value);
 
                             // No GameObject is stored, so loaded cells carry a null
                             // GameObjektNode.
@@ -208,11 +208,11 @@ public class saveXML
                 for (int y = 0; y < logsThisCube[i].Count; y++)
                 {
 
-                    XmlElement vetical = xmlDoc.CreateElement("cube");
+                    XmlElement cube = xmlDoc.CreateElement("cube");
 
 
-                    vetical.SetAttribute("Rang", logsThisCube[i][y].ToString());
-                    step.AppendChild(vetical);
+                    cube.SetAttribute("Rang", logsThisCube[i][y].ToString());
+                    step.AppendChild(cube);
 
                 }
 
@@ -235,7 +235,7 @@ public class saveXML
             for (int y = 0; y < logsThisCube[logsThisCube.Count-1].Count; y++)
             {
 
-                XElement vetical = new XElement("cube");
+                XElement cube = new XElement("cube");
 
 
 
@@ -243,11 +243,11 @@ public class saveXML
 
 
 
-                vetical.Add(Rang);
+                cube.Add(Rang);
 
 
 
-                step.Add(vetical);
+                step.Add(cube);
 
 
 
