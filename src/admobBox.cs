@@ -26,7 +26,7 @@ public class admobBox : MonoBehaviour
     private string bannerKey = "YOUR_BANNER_AD_UNIT_ID";
     private string gameOverAd = "YOUR_INTERSTITIAL_AD_UNIT_ID";
     private string adUnitId = "YOUR_REWARDED_AD_UNIT_ID";
-    private string ckistal = "YOUR_REWARDED_CRYSTAL_AD_UNIT_ID";
+    private string adUnitIdCristal = "YOUR_REWARDED_CRYSTAL_AD_UNIT_ID";
 
 
     /// <summary>
@@ -46,8 +46,8 @@ public class admobBox : MonoBehaviour
     void Start()
     {
         bannerV = new BannerView(bannerKey, AdSize.Banner, AdPosition.Bottom);
-        AdRequest requekt = new AdRequest.Builder().Build();
-        bannerV.LoadAd(requekt);
+        AdRequest bannerRequest = new AdRequest.Builder().Build();
+        bannerV.LoadAd(bannerRequest);
         bannerV.Show();
 
         ad = new InterstitialAd(gameOverAd);
@@ -60,8 +60,8 @@ public class admobBox : MonoBehaviour
         this.rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
         this.rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
 
-        AdRequest requertad = new AdRequest.Builder().Build();
-        this.rewardBasedVideo.LoadAd(requertad, this.adUnitId);
+        AdRequest requestAd = new AdRequest.Builder().Build();
+        this.rewardBasedVideo.LoadAd(requestAd, this.adUnitId);
         #endregion
 
         #region cristal
@@ -70,8 +70,8 @@ public class admobBox : MonoBehaviour
         this.rewardBasedVideoCristal = RewardBasedVideoAd.Instance;
         this.rewardBasedVideoCristal.OnAdRewarded += this.HandleRewardBasedVideoRewardedCristal;
         this.rewardBasedVideoCristal.OnAdClosed += this.HandleRewardBasedVideoClosedCristal;
-        AdRequest requertadCristal = new AdRequest.Builder().Build();
-        this.rewardBasedVideoCristal.LoadAd(requertadCristal, this.ckistal);
+        AdRequest requestAdCristal = new AdRequest.Builder().Build();
+        this.rewardBasedVideoCristal.LoadAd(requestAdCristal, this.adUnitIdCristal);
         #endregion
     }
 
@@ -170,14 +170,14 @@ public class admobBox : MonoBehaviour
             rewardBasedVideo.OnAdRewarded += this.HandleRewardBasedVideoRewarded;
             rewardBasedVideo.OnAdClosed += this.HandleRewardBasedVideoClosed;
             // Preloads the next video right after this one is shown.
-            AdRequest requertad = new AdRequest.Builder().Build();
-            this.rewardBasedVideo.LoadAd(requertad, this.adUnitId);
+            AdRequest requestAd = new AdRequest.Builder().Build();
+            this.rewardBasedVideo.LoadAd(requestAd, this.adUnitId);
 
             rewardBasedVideoCristal = RewardBasedVideoAd.Instance;
             rewardBasedVideoCristal.OnAdRewarded += this.HandleRewardBasedVideoRewardedCristal;
             rewardBasedVideoCristal.OnAdClosed += this.HandleRewardBasedVideoClosedCristal;
-            AdRequest requertadCristal = new AdRequest.Builder().Build();
-            this.rewardBasedVideoCristal.LoadAd(requertadCristal, this.ckistal);
+            AdRequest requestAdCristal = new AdRequest.Builder().Build();
+            this.rewardBasedVideoCristal.LoadAd(requestAdCristal, this.adUnitIdCristal);
         }
     }
 

@@ -124,17 +124,17 @@ public class menu3D : MonoBehaviour
 
     public void openMenuGameover()
     {
-        int countGmae = PlayerPrefs.GetInt("countGame", 1);
+        int countGame = PlayerPrefs.GetInt("countGame", 1);
         int countStar = PlayerPrefs.GetInt("countStar", 0);
         int countSecPassed = (int)System.DateTime.UtcNow.Subtract(new System.DateTime(1970, 1, 1)).TotalSeconds;
 
-        if (countGmae < 3)
+        if (countGame < 3)
         {
             admobBoxCompanent.LoadAdGemeOverAd();
             GameOver.SetActive(true);
-            PlayerPrefs.SetInt("countGame", countGmae + 1);
+            PlayerPrefs.SetInt("countGame", countGame + 1);
         }
-        else if(countGmae == 3 && admobBoxCompanent.rewardBasedVideoCristal.IsLoaded())
+        else if(countGame == 3 && admobBoxCompanent.rewardBasedVideoCristal.IsLoaded())
         {
             if (countStar < 5 && !PlayerPrefs.HasKey("RateltUnixTime") )
             {
