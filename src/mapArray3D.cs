@@ -506,13 +506,13 @@ public class mapArray3D : MonoBehaviour {
         newChips();
     }
     public void newChips() {
-        int rangeNoode = 0;
+        int emptyNodes = 0;
         float maxRand = 0;
         float rand = 2;
         for (int i = 0; i < 5; i++) {
             for (int j = 0; j < 5; j++) {
                 if (Map[i, j].Rang==0) {
-                    rangeNoode++;
+                    emptyNodes++;
                 }
                 if (Map[i, j].Rang>maxRand) {
                     maxRand = Map[i, j].Rang;
@@ -529,7 +529,7 @@ public class mapArray3D : MonoBehaviour {
         }
         // No empty cell is left, so this is game over; no new piece is dealt and no snapshot is
         // logged.
-        if (rangeNoode == 0) {
+        if (emptyNodes == 0) {
             if (gameObject.GetComponent<admobBox>().rewardBasedVideoCristal.IsLoaded()) {
                 GameOverABSCristal.SetActive(true);
                 GameOverABSCristalOff.SetActive(false);

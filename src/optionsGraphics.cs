@@ -121,9 +121,9 @@ public class optionsGraphics : MonoBehaviour {
     /// <summary>
     /// Off is saved as 0; loadGraphic shows the toggle as on only for 1.
     /// </summary>
-    public void vSinc(bool VisncStatus)
+    public void vSinc(bool vSyncStatus)
     {
-        if (VisncStatus)
+        if (vSyncStatus)
         {
             PlayerPrefs.SetInt("vSync", 1);
         }
